@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using Tallenix.Libraries.CSharp.Hashing.Abstractions;
@@ -51,7 +52,7 @@ public class HashAdapterTests
         (7UL, BitConverter.GetBytes(7UL)),
         (1.5f, BitConverter.GetBytes(1.5f)),
         (2.25, BitConverter.GetBytes(2.25)),
-        (3.50m, Utf8(3.50m.ToString())),
+        (3.50m, Utf8(3.50m.ToString(CultureInfo.InvariantCulture))),
         ('x', BitConverter.GetBytes('x')),
         ("héllo", Utf8("héllo")),
         (DayOfWeek.Friday, Utf8("Friday")),
@@ -126,8 +127,12 @@ public class HashAdapterTests
             foreach (var kind in Kinds)
                 b.AddObject(kind.Value);
             b.AddObject(other);
+            b.AddObject(new[] { -4 });
+            b.AddObject(new List<string?> { "héllo" });
         });
-        Assert.Equal(Fold(Wide, [..KindBytes, Utf8(other.ToString())]), HashAdapter.Build(source, Wide));
+        var one = BitConverter.GetBytes(1);
+        Assert.Equal(Fold(Wide, [..KindBytes, Utf8(other.ToString()), one, BitConverter.GetBytes(-4), one, Utf8("héllo")]),
+            HashAdapter.Build(source, Wide));
     }
 
     [Fact]

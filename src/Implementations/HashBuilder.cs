@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using Tallenix.Libraries.CSharp.Hashing.Abstractions;
@@ -179,9 +180,9 @@ internal class HashBuilder : IHashBuilder
     IHashBuilder IHashBuilder.Add(decimal? property)
     {
         if (property == null) return AddNullHash();
-        // Uses the current culture's text form. Scale counts too, so 1.0m and 1.00m give different
+        // Uses the invariant culture's text form. Scale counts too, so 1.0m and 1.00m give different
         // bytes.
-        var raw = property.Value.ToString();
+        var raw = property.Value.ToString(CultureInfo.InvariantCulture);
         var add = Encoding.UTF8.GetBytes(raw);
         _hashFoundation.Add(add);
         return self;
@@ -254,7 +255,8 @@ internal class HashBuilder : IHashBuilder
     IHashBuilder IHashBuilder.AddObject(object? property)
     {
         // The most specific type wins here, so an IHashable that is also one of the types above is
-        // hashed as that type. Any other type falls back to ToString().
+        // hashed as that type. A collection of one of those element types is added as its typed
+        // collection. Any other type falls back to ToString().
         return property switch
         {
             null => AddNullHash(),
@@ -277,6 +279,25 @@ internal class HashBuilder : IHashBuilder
             DateTimeOffset p => self.Add(p),
             TimeSpan p => self.Add(p),
             IHashable p => self.Add(p),
+            IEnumerable<bool> p => self.Add(p),
+            IEnumerable<byte> p => self.Add(p),
+            IEnumerable<sbyte> p => self.Add(p),
+            IEnumerable<short> p => self.Add(p),
+            IEnumerable<ushort> p => self.Add(p),
+            IEnumerable<int> p => self.Add(p),
+            IEnumerable<uint> p => self.Add(p),
+            IEnumerable<long> p => self.Add(p),
+            IEnumerable<ulong> p => self.Add(p),
+            IEnumerable<float> p => self.Add(p),
+            IEnumerable<double> p => self.Add(p),
+            IEnumerable<decimal> p => self.Add(p),
+            IEnumerable<char> p => self.Add(p),
+            IEnumerable<string?> p => self.Add(p),
+            IEnumerable<Enum?> p => self.Add(p),
+            IEnumerable<DateTime> p => self.Add(p),
+            IEnumerable<DateTimeOffset> p => self.Add(p),
+            IEnumerable<TimeSpan> p => self.Add(p),
+            IEnumerable<IHashable?> p => self.Add(p),
             _ => self.Add(property.ToString())
         };
     }
