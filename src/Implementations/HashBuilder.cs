@@ -313,7 +313,7 @@ internal class HashBuilder : IHashBuilder
         if (properties.IsNullOrEmpty()) return AddNullHash();
         // The count is added first, as a length prefix for the elements. Count() and the foreach
         // loop each enumerate the collection, so a lazy source is run more than once.
-        self.Add((int)properties.Count());
+        self.Add(properties.Count());
         foreach (var add in properties)
             self.Add(add);
         return self;
@@ -322,7 +322,7 @@ internal class HashBuilder : IHashBuilder
     IHashBuilder IHashBuilder.Add(IEnumerable<byte>? properties)
     {
         if (properties.IsNullOrEmpty()) return AddNullHash();
-        self.Add((int)properties.Count());
+        self.Add(properties.Count());
         foreach (var add in properties)
             self.Add(add);
         return self;
@@ -331,7 +331,7 @@ internal class HashBuilder : IHashBuilder
     IHashBuilder IHashBuilder.Add(IEnumerable<sbyte>? properties)
     {
         if (properties.IsNullOrEmpty()) return AddNullHash();
-        self.Add((int)properties.Count());
+        self.Add(properties.Count());
         foreach (var add in properties)
             self.Add(add);
         return self;
@@ -340,7 +340,7 @@ internal class HashBuilder : IHashBuilder
     IHashBuilder IHashBuilder.Add(IEnumerable<short>? properties)
     {
         if (properties.IsNullOrEmpty()) return AddNullHash();
-        self.Add((int)properties.Count());
+        self.Add(properties.Count());
         foreach (var add in properties)
             self.Add(add);
         return self;
@@ -349,7 +349,7 @@ internal class HashBuilder : IHashBuilder
     IHashBuilder IHashBuilder.Add(IEnumerable<ushort>? properties)
     {
         if (properties.IsNullOrEmpty()) return AddNullHash();
-        self.Add((int)properties.Count());
+        self.Add(properties.Count());
         foreach (var add in properties)
             self.Add(add);
         return self;
@@ -358,7 +358,7 @@ internal class HashBuilder : IHashBuilder
     IHashBuilder IHashBuilder.Add(IEnumerable<int>? properties)
     {
         if (properties.IsNullOrEmpty()) return AddNullHash();
-        self.Add((int)properties.Count());
+        self.Add(properties.Count());
         foreach (var add in properties)
             self.Add(add);
         return self;
@@ -367,7 +367,7 @@ internal class HashBuilder : IHashBuilder
     IHashBuilder IHashBuilder.Add(IEnumerable<uint>? properties)
     {
         if (properties.IsNullOrEmpty()) return AddNullHash();
-        self.Add((int)properties.Count());
+        self.Add(properties.Count());
         foreach (var add in properties)
             self.Add(add);
         return self;
@@ -376,7 +376,7 @@ internal class HashBuilder : IHashBuilder
     IHashBuilder IHashBuilder.Add(IEnumerable<long>? properties)
     {
         if (properties.IsNullOrEmpty()) return AddNullHash();
-        self.Add((int)properties.Count());
+        self.Add(properties.Count());
         foreach (var add in properties)
             self.Add(add);
         return self;
@@ -385,7 +385,7 @@ internal class HashBuilder : IHashBuilder
     IHashBuilder IHashBuilder.Add(IEnumerable<ulong>? properties)
     {
         if (properties.IsNullOrEmpty()) return AddNullHash();
-        self.Add((int)properties.Count());
+        self.Add(properties.Count());
         foreach (var add in properties)
             self.Add(add);
         return self;
@@ -394,7 +394,7 @@ internal class HashBuilder : IHashBuilder
     IHashBuilder IHashBuilder.Add(IEnumerable<float>? properties)
     {
         if (properties.IsNullOrEmpty()) return AddNullHash();
-        self.Add((int)properties.Count());
+        self.Add(properties.Count());
         foreach (var add in properties)
             self.Add(add);
         return self;
@@ -403,7 +403,7 @@ internal class HashBuilder : IHashBuilder
     IHashBuilder IHashBuilder.Add(IEnumerable<double>? properties)
     {
         if (properties.IsNullOrEmpty()) return AddNullHash();
-        self.Add((int)properties.Count());
+        self.Add(properties.Count());
         foreach (var add in properties)
             self.Add(add);
         return self;
@@ -412,7 +412,7 @@ internal class HashBuilder : IHashBuilder
     IHashBuilder IHashBuilder.Add(IEnumerable<decimal>? properties)
     {
         if (properties.IsNullOrEmpty()) return AddNullHash();
-        self.Add((int)properties.Count());
+        self.Add(properties.Count());
         foreach (var add in properties)
             self.Add(add);
         return self;
@@ -421,7 +421,7 @@ internal class HashBuilder : IHashBuilder
     IHashBuilder IHashBuilder.Add(IEnumerable<char>? properties)
     {
         if (properties.IsNullOrEmpty()) return AddNullHash();
-        self.Add((int)properties.Count());
+        self.Add(properties.Count());
         foreach (var add in properties)
             self.Add(add);
         return self;
@@ -430,7 +430,7 @@ internal class HashBuilder : IHashBuilder
     IHashBuilder IHashBuilder.Add(IEnumerable<string?>? properties)
     {
         if (properties.IsNullOrEmpty()) return AddNullHash();
-        self.Add((int)properties.Count());
+        self.Add(properties.Count());
         foreach (var add in properties)
             self.Add(add);
         return self;
@@ -439,7 +439,7 @@ internal class HashBuilder : IHashBuilder
     IHashBuilder IHashBuilder.Add(IEnumerable<Enum?>? properties)
     {
         if (properties.IsNullOrEmpty()) return AddNullHash();
-        self.Add((int)properties.Count());
+        self.Add(properties.Count());
         foreach (var add in properties)
             self.Add(add);
         return self;
@@ -448,7 +448,7 @@ internal class HashBuilder : IHashBuilder
     IHashBuilder IHashBuilder.Add(IEnumerable<DateTime>? properties)
     {
         if (properties.IsNullOrEmpty()) return AddNullHash();
-        self.Add((int)properties.Count());
+        self.Add(properties.Count());
         foreach (var add in properties)
             self.Add(add);
         return self;
@@ -457,7 +457,7 @@ internal class HashBuilder : IHashBuilder
     IHashBuilder IHashBuilder.Add(IEnumerable<DateTimeOffset>? properties)
     {
         if (properties.IsNullOrEmpty()) return AddNullHash();
-        self.Add((int)properties.Count());
+        self.Add(properties.Count());
         foreach (var add in properties)
             self.Add(add);
         return self;
@@ -466,7 +466,7 @@ internal class HashBuilder : IHashBuilder
     IHashBuilder IHashBuilder.Add(IEnumerable<TimeSpan>? properties)
     {
         if (properties.IsNullOrEmpty()) return AddNullHash();
-        self.Add((int)properties.Count());
+        self.Add(properties.Count());
         foreach (var add in properties)
             self.Add(add);
         return self;
@@ -475,7 +475,7 @@ internal class HashBuilder : IHashBuilder
     IHashBuilder IHashBuilder.Add(IEnumerable<IHashable?>? properties)
     {
         if (properties.IsNullOrEmpty()) return AddNullHash();
-        self.Add((int)properties.Count());
+        self.Add(properties.Count());
         foreach (var add in properties)
             self.Add(add);
         return self;
